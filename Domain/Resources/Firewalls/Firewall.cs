@@ -1,0 +1,7 @@
+using RackPeek.Domain.Resources.Hardware;
+
+namespace RackPeek.Domain.Resources.Firewalls;
+
+public class Firewall : NetworkDevice
+{
+}

@@ -1,0 +1,7 @@
+using RackPeek.Domain.Resources.Hardware;
+
+namespace RackPeek.Domain.Resources.Switches;
+
+public class Switch : NetworkDevice
+{
+}
