@@ -1,0 +1,6 @@
+using RackPeek.Domain.Persistence;
+using RackPeek.Domain.Resources.Hardware;
+
+namespace RackPeek.Domain.Resources.Switches;
+
+public class UpdateSwitchUseCase(IResourceCollection resources) : UpdateNetworkDeviceUseCase<Switch>(resources);
