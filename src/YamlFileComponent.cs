@@ -68,6 +68,11 @@ public class YamlFileComponent : ComponentBase
             builder.AddAttribute(12, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, BeginEdit));
             builder.AddMarkupContent(13, "\n                    Edit\n                ");
             builder.CloseElement();
+            builder.OpenElement(48, "button");
+            builder.AddAttribute(49, "class", "text-red-400 hover:text-red-300");
+            builder.AddAttribute(50, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, ConfirmDelete));
+            builder.AddMarkupContent(51, "\n                    Delete\n                ");
+            builder.CloseElement();
         }
         else
         {
@@ -131,7 +136,7 @@ public class YamlFileComponent : ComponentBase
         builder.AddComponentParameter(42, "TestIdPrefix", "File");
         builder.AddAttribute(43, "ChildContent", (RenderFragment)(__builder2 =>
         {
-            __builder2.AddMarkupContent(44, ">\n    Are you sure you want to delete ");
+            __builder2.AddMarkupContent(44, "\n    Are you sure you want to delete ");
             __builder2.OpenElement(45, "strong");
             __builder2.AddContent(46, Path);
             __builder2.CloseElement();
@@ -204,6 +209,8 @@ public class YamlFileComponent : ComponentBase
     {
         _confirmDeleteOpen = false;
         await FileStore.WriteAllTextAsync(Path, "");
+        _currentText = "";
+        await Resources.LoadAsync();
 
         if (OnDeleted.HasDelegate)
         {
