@@ -12,11 +12,8 @@ using RackPeek.Domain.UseCases.Tags;
 
 namespace Tests;
 
-public class UseCaseTests : DomainFixture
+public class UseCaseTests : AppFixture
 {
-    private Task Add<T>(string name, params string[] runsOn) where T : RackPeek.Domain.Resources.Resource =>
-        Get<IAddResourceUseCase<T>>().ExecuteAsync(name, runsOn.Length == 0 ? null : [.. runsOn]);
-
     [Fact]
     public async Task A_name_is_unique_ignoring_case()
     {

@@ -7,7 +7,6 @@ namespace Shared.Rcl.Systems;
 /// </summary>
 public class SystemEditModel
 {
-    public string Name { get; set; } = string.Empty;
     public string? Type { get; set; }
     public string? Os { get; set; }
     public int? Cores { get; set; }
@@ -22,7 +21,6 @@ public class SystemEditModel
     {
         return new SystemEditModel
         {
-            Name = system.Name,
             Type = system.Type,
             Os = system.Os,
             Cores = system.Cores,

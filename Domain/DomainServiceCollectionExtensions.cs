@@ -4,7 +4,7 @@ using RackPeek.Domain.Persistence.Yaml;
 
 namespace RackPeek.Domain;
 
-public static class ServiceCollectionExtensions
+public static class DomainServiceCollectionExtensions
 {
     /// <summary>
     /// The YAML file every use case works on, relative to the data folder.
@@ -22,7 +22,7 @@ public static class ServiceCollectionExtensions
         services.AddSingleton<IResourceCollection>(provider =>
             new YamlResourceCollection(provider.GetRequiredService<ITextFileStore>(), ConfigPath));
 
-        var useCaseTypes = typeof(ServiceCollectionExtensions).Assembly.GetTypes()
+        var useCaseTypes = typeof(DomainServiceCollectionExtensions).Assembly.GetTypes()
             .Where(t => t is { IsClass: true, IsAbstract: false } && t.Name.Contains("UseCase"));
 
         foreach (var type in useCaseTypes)
