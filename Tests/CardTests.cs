@@ -38,6 +38,27 @@ public class CardTests : AppFixture
     }
 
     [Fact]
+    public async Task Tags_and_labels_are_added_and_removed_on_a_card()
+    {
+        await Add<Server>("srv1");
+        var server = await Held<Server>("srv1");
+        var cut = Render<ServerCardComponent>(p => p.Add(c => c.Server, server));
+
+        cut.Find("[data-testid=server-tag-input]").Input("prod");
+        await cut.Find("[data-testid=server-tag-add]").ClickAsync(new());
+        cut.Find("[data-testid=server-label-key-input]").Input("env");
+        cut.Find("[data-testid=server-label-value-input]").Input("lab");
+        await cut.Find("[data-testid=server-label-add]").ClickAsync(new());
+        await cut.Find("[data-testid=server-tag-prod-remove]").ClickAsync(new());
+
+        Assert.Empty(cut.FindAll("[data-testid=server-tag-prod]"));
+        Assert.Equal("env=lab", cut.Find("[data-testid=server-label-env]").TextContent.Replace("✕", "").Trim());
+        var stored = (await Stored<Server>("srv1"))!;
+        Assert.Empty(stored.Tags!);
+        Assert.Equal("lab", stored.Labels!["env"]);
+    }
+
+    [Fact]
     public async Task The_desktop_card_sets_ram()
     {
         await Add<Desktop>("desk1");
