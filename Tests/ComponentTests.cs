@@ -39,6 +39,21 @@ public class ComponentTests : AppFixture
     }
 
     [Fact]
+    public async Task Deleting_the_yaml_file_empties_it_and_the_resources()
+    {
+        await Add<Server>("srv1");
+        var cut = Render<YamlFileComponent>(p => p.Add(c => c.Path, Path));
+        cut.WaitForAssertion(() => Assert.Contains("srv1", cut.Find("pre").TextContent));
+
+        cut.FindAll("button").Single(b => b.TextContent.Trim() == "Delete").Click();
+        await cut.Find("[data-testid=File-submit]").ClickAsync(new());
+
+        Assert.Equal("", cut.Find("pre").TextContent);
+        Assert.Equal("", await Get<ITextFileStore>().ReadAllTextAsync(Path));
+        Assert.Empty(await Get<IResourceCollection>().GetAllOfTypeAsync<Server>());
+    }
+
+    [Fact]
     public async Task The_console_prints_the_resources_and_an_error_for_an_unknown_kind()
     {
         await Add<Server>("srv1");
