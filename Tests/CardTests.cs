@@ -132,7 +132,7 @@ public class CardTests : AppFixture
         await cut.Find("[data-testid=save-service-button]").ClickAsync(new());
 
         Assert.Equal("http://10.0.0.5:8080/", cut.Find("[data-testid=service-port-value]").GetAttribute("href"));
-        Assert.Equal("10.0.0.5:8080", (await Stored<Service>("web"))!.NetworkString());
+        Assert.Equal("http://10.0.0.5:8080", (await Stored<Service>("web"))!.NetworkString());
     }
 
     [Fact]

@@ -118,7 +118,7 @@ public class UseCaseTests : AppFixture
 
         var system = Assert.Single(tree.Systems);
         Assert.Equal("host1", system.System.Name);
-        Assert.Equal("10.0.0.5:443", Assert.Single(system.Services).NetworkString());
+        Assert.Equal("https://10.0.0.5:443", Assert.Single(system.Services).NetworkString());
     }
 
     [Fact]

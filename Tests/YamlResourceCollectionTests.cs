@@ -49,7 +49,7 @@ public class YamlResourceCollectionTests
         Assert.Equal(3200, server.Ram!.Mts);
         Assert.Equal(24, (await collection.GetByNameAsync<Switch>("sw1"))!.Ports![0].Count);
         Assert.Equal(["srv1"], (await collection.GetByNameAsync<SystemResource>("host1"))!.RunsOn!);
-        Assert.Equal("10.0.0.5:80", (await collection.GetByNameAsync<Service>("web"))!.NetworkString());
+        Assert.Equal("http://10.0.0.5:80", (await collection.GetByNameAsync<Service>("web"))!.NetworkString());
         Assert.Null(await collection.GetByNameAsync<Service>("srv1"));
     }
 

@@ -227,13 +227,16 @@ public partial class ServiceCardComponent
             _       => "http" // default fallback
         };
 
-        // UriBuilder may throw when the port lies outside 0 to 65535.
+        // A port outside 0 to 65535 or an address that makes no URI gives no link.
+        if (port is < 0 or > 65535)
+            return null;
+
         var uri = new UriBuilder(scheme, ip)
         {
             Port = port.Value
         };
 
-        return uri.Uri.ToString();
+        return Uri.TryCreate(uri.ToString(), UriKind.Absolute, out var parsed) ? parsed.ToString() : null;
     }
 
 }

@@ -42,9 +42,8 @@ namespace Shared.Rcl.Services
             __builder.AddComponentParameter(1, "Title", "Services");
             __builder.AddComponentParameter(2, "TestId", "services");
             // Only the first entry of RunsOn picks the group, so a service on several hosts
-            // appears once. An empty RunsOn list gives null from FirstOrDefault, not the fallback
-            // text.
-            __builder.AddComponentParameter(3, "GroupBy", (Func<RackPeek.Domain.Resources.Services.Service, string>)((s) => { return s.RunsOn != null ? s.RunsOn.FirstOrDefault() : "Unkown"; }));
+            // appears once. A missing or empty RunsOn list gives the fallback group.
+            __builder.AddComponentParameter(3, "GroupBy", (Func<RackPeek.Domain.Resources.Services.Service, string>)((s) => { return s.RunsOn?.FirstOrDefault() ?? "Unknown"; }));
             __builder.AddComponentParameter(4, "ShouldGroup", true);
             __builder.AddComponentParameter(5, "OnCreated", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback<string>>(EventCallback.Factory.Create<string>(this, NavigateToNewResource)));
             __builder.AddAttribute(6, "ItemTemplate", (Microsoft.AspNetCore.Components.RenderFragment<RackPeek.Domain.Resources.Services.Service>)((svc) => (__builder2) => {

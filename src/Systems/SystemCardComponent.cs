@@ -125,6 +125,10 @@ namespace Shared.Rcl.Systems
                 builder.AddAttribute(54, "value", BindConverter.FormatValue(_edit.Type));
                 builder.AddAttribute(55, "onchange", EventCallback.Factory.CreateBinder(this, value => _edit.Type = value, _edit.Type));
                 builder.SetUpdatesAttributeName("value");
+                // An empty option stands for a system with no type, so the select shows what Save
+                // stores.
+                if (string.IsNullOrEmpty(_edit.Type))
+                    builder.AddMarkupContent(221, "<option value=\"\"></option>");
                 // The option list comes only from SystemResource.ValidSystemTypes, so the select
                 // offers no free text.
                 foreach (var systemType in SystemResource.ValidSystemTypes)

@@ -8,7 +8,8 @@ public class Service : Resource
     public Network? Network { get; set; }
 
     /// <summary>
-    /// The URL, else "ip:port" (or the ip alone), else an empty string.
+    /// The URL, else an absolute address "scheme://ip[:port]" (https for protocol https, else
+    /// http), else an empty string.
     /// </summary>
     public string NetworkString()
     {
@@ -16,7 +17,8 @@ public class Service : Resource
             return Network.Url;
         if (string.IsNullOrWhiteSpace(Network?.Ip))
             return string.Empty;
-        return Network.Port is null ? Network.Ip : $"{Network.Ip}:{Network.Port}";
+        var scheme = Network.Protocol?.Trim().ToLowerInvariant() == "https" ? "https" : "http";
+        return Network.Port is null ? $"{scheme}://{Network.Ip}" : $"{scheme}://{Network.Ip}:{Network.Port}";
     }
 }
 
