@@ -78,7 +78,7 @@ public class CardTests : AppFixture
     [InlineData(typeof(FirewallCardComponent), "Firewall")]
     [InlineData(typeof(RouterCardComponent), "Router")]
     [InlineData(typeof(SwitchCardComponent), "Switch")]
-    public async Task A_network_device_card_saves_its_model_and_adds_a_port(Type card, string kind)
+    public async Task A_network_device_card_saves_its_model_and_its_ports(Type card, string kind)
     {
         await Get<ITextFileStore>().WriteAllTextAsync(DomainServiceCollectionExtensions.ConfigPath, $"resources:\n- kind: {kind}\n  name: dev1\n");
         var device = (await Stored<NetworkDevice>("dev1"))!;
@@ -101,6 +101,16 @@ public class CardTests : AppFixture
         Assert.Contains("24× rj45", cut.Markup);
         var stored = (await Stored<NetworkDevice>("dev1"))!;
         Assert.Equal(("X-1", 24), (stored.Model, stored.Ports!.Single().Count));
+
+        await cut.Find("[data-testid=edit-port-rj45-]").ClickAsync(new());
+        cut.Find("[data-testid=port-count-input]").Change("48");
+        await cut.Find("[data-testid=port-submit]").ClickAsync(new());
+        Assert.Equal(48, (await Stored<NetworkDevice>("dev1"))!.Ports!.Single().Count);
+
+        await cut.Find("[data-testid=edit-port-rj45-]").ClickAsync(new());
+        await cut.Find("[data-testid=port-delete]").ClickAsync(new());
+        Assert.Empty((await Stored<NetworkDevice>("dev1"))!.Ports!);
+        Assert.DoesNotContain("× rj45", cut.Markup);
     }
 
     [Fact]

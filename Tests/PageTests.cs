@@ -5,6 +5,7 @@ using RackPeek.Domain.Resources.Services;
 using RackPeek.Domain.Resources.Services.UseCases;
 using RackPeek.Domain.Resources.Switches;
 using RackPeek.Domain.Resources.SystemResources;
+using Shared.Rcl;
 using Shared.Rcl.Hardware;
 using Shared.Rcl.Services;
 using Shared.Rcl.Systems;
@@ -28,6 +29,20 @@ public class PageTests : AppFixture
         Assert.NotNull(group.QuerySelector("a[href='resources/systems/host1']"));
         Assert.NotNull(group.QuerySelector("a[href='resources/services/web']"));
         Assert.NotNull(group.QuerySelector("a[href='https://10.0.0.5:8443']"));
+    }
+
+    [Fact]
+    public async Task The_home_page_counts_hardware_systems_and_services()
+    {
+        await Add<Server>("srv1");
+        await Add<Switch>("sw1");
+        await Add<SystemResource>("host1");
+
+        var cut = Render<Home>();
+
+        Assert.Equal("2", cut.Find("[data-testid=home-hardware-count] div").TextContent);
+        Assert.Equal("1", cut.Find("[data-testid=home-systems-count] div").TextContent);
+        Assert.Equal("0", cut.Find("[data-testid=home-services-count] div").TextContent);
     }
 
     [Fact]
@@ -70,6 +85,14 @@ public class PageTests : AppFixture
         await cut.Find("[data-testid=edit-system-button]").ClickAsync(new());
 
         Assert.Equal("", ((IHtmlSelectElement)cut.Find("[data-testid=system-type-select]")).Value);
+    }
+
+    [Fact]
+    public void The_docs_page_draws_its_markdown()
+    {
+        var cut = Render<Docs>();
+
+        Assert.Equal("The YAML file", cut.Find("[data-testid=docs-content] h1").TextContent);
     }
 
     [Fact]
