@@ -24,7 +24,7 @@ public class ComponentTests : AppFixture
         var cut = Render<YamlFileComponent>(p => p.Add(c => c.Path, Path));
         cut.WaitForAssertion(() => Assert.Contains("resources: []", cut.Find("pre").TextContent));
 
-        cut.FindAll("button").Single(b => b.TextContent.Trim() == "Edit").Click();
+        await cut.FindAll("button").Single(b => b.TextContent.Trim() == "Edit").ClickAsync(new());
         cut.Find("textarea").Change("resources:\n- kind: Toaster\n  name: t1\n");
         await cut.FindAll("button").Single(b => b.TextContent.Trim() == "Save").ClickAsync(new());
 
@@ -45,7 +45,7 @@ public class ComponentTests : AppFixture
         var cut = Render<YamlFileComponent>(p => p.Add(c => c.Path, Path));
         cut.WaitForAssertion(() => Assert.Contains("srv1", cut.Find("pre").TextContent));
 
-        cut.FindAll("button").Single(b => b.TextContent.Trim() == "Delete").Click();
+        await cut.FindAll("button").Single(b => b.TextContent.Trim() == "Delete").ClickAsync(new());
         await cut.Find("[data-testid=File-submit]").ClickAsync(new());
 
         Assert.Equal("", cut.Find("pre").TextContent);
