@@ -117,6 +117,7 @@ public class CardTests : AppFixture
     public async Task The_system_card_picks_the_hardware_it_runs_on()
     {
         await Add<Server>("srv1");
+        await Add<Server>("srv2");
         await Add<SystemResource>("host1");
         var system = await Held<SystemResource>("host1");
         var cut = Render<SystemCardComponent>(p => p.Add(c => c.System, system));
@@ -127,6 +128,19 @@ public class CardTests : AppFixture
 
         Assert.Contains("resources/hardware/srv1", cut.Markup);
         Assert.Equal(["srv1"], (await Stored<SystemResource>("host1"))!.RunsOn!);
+
+        // A pick while editing stores the parent alone; Cancel still drops the other edits.
+        await cut.Find("[data-testid=edit-system-button]").ClickAsync(new());
+        cut.Find("[data-testid=system-os-input]").Change("debian");
+        await cut.Find("button[title='Add Runs On']").ClickAsync(new());
+        cut.Find("[data-testid=hardware-selection-name-input]").Change("srv2");
+        await cut.Find("[data-testid=hardware-selection-submit]").ClickAsync(new());
+        await cut.Find("[data-testid=cancel-system-button]").ClickAsync(new());
+
+        var stored = (await Stored<SystemResource>("host1"))!;
+        Assert.Equal(["srv1", "srv2"], stored.RunsOn!);
+        Assert.Null(stored.Os);
+        Assert.DoesNotContain("debian", cut.Markup);
     }
 
     [Fact]

@@ -22,8 +22,9 @@ public class MainLayout : LayoutComponentBase
         __builder.AddAttribute(6, "data-testid", "app-header");
         __builder.AddAttribute(7, "b-4a3t9ngxf6");
         __builder.OpenComponent<NavLink>(8);
-        // The brand link has no Match setting, so it uses the default prefix match.
+        // Like Home, the brand link needs NavLinkMatch.All, or its empty href marks it active on every page.
         __builder.AddComponentParameter(9, "href", "");
+        __builder.AddComponentParameter(90, "Match", NavLinkMatch.All);
         __builder.AddComponentParameter(10, "data-testid", "brand-link");
         __builder.AddComponentParameter(11, "class", "hover:text-emerald-400");
         __builder.AddComponentParameter(12, "ActiveClass", "text-emerald-400 font-semibold");

@@ -94,14 +94,13 @@ public partial class ServiceCardComponent
         if (!string.IsNullOrWhiteSpace(name) && !runsOn.Contains(name))
             runsOn.Add(name);
 
-        // Outside edit mode the stored network fields and notes are written back unchanged, so
-        // only RunsOn differs. In edit mode, unsaved edits to these fields are persisted along
-        // with the new parent.
-        var ip   = _isEditing ? _edit.Ip       : Service.Network?.Ip;
-        var port = _isEditing ? _edit.Port     : Service.Network?.Port;
-        var dep  = _isEditing ? _edit.Protocol : Service.Network?.Protocol;
-        var url  = _isEditing ? _edit.Url      : Service.Network?.Url;
-        var notes= _isEditing ? _edit.Notes    : Service.Notes;
+        // The stored network fields and notes are written back unchanged, so only RunsOn differs
+        // and unsaved edits to these fields wait for Save.
+        var ip   = Service.Network?.Ip;
+        var port = Service.Network?.Port;
+        var dep  = Service.Network?.Protocol;
+        var url  = Service.Network?.Url;
+        var notes= Service.Notes;
 
         await UpdateUseCase.ExecuteAsync(
             Service.Name,
@@ -132,11 +131,11 @@ public partial class ServiceCardComponent
             .Where(x => !string.IsNullOrWhiteSpace(x) && x != name)
             .ToList();
 
-        var ip   = _isEditing ? _edit.Ip       : Service.Network?.Ip;
-        var port = _isEditing ? _edit.Port     : Service.Network?.Port;
-        var dep  = _isEditing ? _edit.Protocol : Service.Network?.Protocol;
-        var url  = _isEditing ? _edit.Url      : Service.Network?.Url;
-        var notes= _isEditing ? _edit.Notes    : Service.Notes;
+        var ip   = Service.Network?.Ip;
+        var port = Service.Network?.Port;
+        var dep  = Service.Network?.Protocol;
+        var url  = Service.Network?.Url;
+        var notes= Service.Notes;
         
         
         await UpdateUseCase.ExecuteAsync(

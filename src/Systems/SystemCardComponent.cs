@@ -487,11 +487,12 @@ namespace Shared.Rcl.Systems
                 runsOn.Add(name);
 
             // ---- sparse nullable handling ----
-            var type = _isEditing ? _edit.Type : System.Type;
-            var os = _isEditing ? _edit.Os : System.Os;
-            var cores = _isEditing ? _edit.Cores : System.Cores;
-            var ram = _isEditing ? _edit.Ram : System.Ram;
-            var notes = _isEditing ? _edit.Notes : System.Notes;
+            // The other fields are written as stored, so pending edits stay unsaved until Save.
+            var type = System.Type;
+            var os = System.Os;
+            var cores = System.Cores;
+            var ram = System.Ram;
+            var notes = System.Notes;
 
             await UpdateUseCase.ExecuteAsync(
                 System.Name,
@@ -534,11 +535,11 @@ namespace Shared.Rcl.Systems
                     .ToList();
 
             // ---- sparse nullable handling ----
-            var type = _isEditing ? _edit.Type : System.Type;
-            var os = _isEditing ? _edit.Os : System.Os;
-            var cores = _isEditing ? _edit.Cores : System.Cores;
-            var ram = _isEditing ? _edit.Ram : System.Ram;
-            var notes = _isEditing ? _edit.Notes : System.Notes;
+            var type = System.Type;
+            var os = System.Os;
+            var cores = System.Cores;
+            var ram = System.Ram;
+            var notes = System.Notes;
 
             await UpdateUseCase.ExecuteAsync(
                 System.Name,
