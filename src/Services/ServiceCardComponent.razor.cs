@@ -96,17 +96,11 @@ public partial class ServiceCardComponent
 
         // The stored network fields and notes are written back unchanged, so only RunsOn differs
         // and unsaved edits to these fields wait for Save.
-        var ip   = Service.Network?.Ip;
-        var port = Service.Network?.Port;
-        var dep  = Service.Network?.Protocol;
-        var url  = Service.Network?.Url;
-        var notes= Service.Notes;
-
         await UpdateUseCase.ExecuteAsync(
             Service.Name,
-            ip, port, dep, url,
+            Service.Network?.Ip, Service.Network?.Port, Service.Network?.Protocol, Service.Network?.Url,
             runsOn,
-            notes
+            Service.Notes
         );
 
         // Reloads by the same name so the card shows what was stored. Outside edit mode the edit
@@ -131,27 +125,19 @@ public partial class ServiceCardComponent
             .Where(x => !string.IsNullOrWhiteSpace(x) && x != name)
             .ToList();
 
-        var ip   = Service.Network?.Ip;
-        var port = Service.Network?.Port;
-        var dep  = Service.Network?.Protocol;
-        var url  = Service.Network?.Url;
-        var notes= Service.Notes;
-        
-        
         await UpdateUseCase.ExecuteAsync(
             Service.Name,
-            ip,
-            port,
-            dep,
-            url,
+            Service.Network?.Ip,
+            Service.Network?.Port,
+            Service.Network?.Protocol,
+            Service.Network?.Url,
             runsOn,
-            notes
+            Service.Notes
         );
         
         Service = await GetByNameUseCase.ExecuteAsync(Service.Name);
 
-
-            if (_isEditing)
+        if (_isEditing)
             _edit.RunsOn = runsOn;
         else
             _edit = ServiceEditModel.From(Service);

@@ -486,22 +486,15 @@ namespace Shared.Rcl.Systems
             if (!string.IsNullOrWhiteSpace(name) && !runsOn.Contains(name))
                 runsOn.Add(name);
 
-            // ---- sparse nullable handling ----
             // The other fields are written as stored, so pending edits stay unsaved until Save.
-            var type = System.Type;
-            var os = System.Os;
-            var cores = System.Cores;
-            var ram = System.Ram;
-            var notes = System.Notes;
-
             await UpdateUseCase.ExecuteAsync(
                 System.Name,
-                type,
-                os,
-                cores,
-                ram,
+                System.Type,
+                System.Os,
+                System.Cores,
+                System.Ram,
                 runsOn,
-                notes);
+                System.Notes);
 
 
             // Reload from the store so the card shows what was actually saved, not the values
@@ -534,21 +527,14 @@ namespace Shared.Rcl.Systems
                     .Where(x => !string.IsNullOrWhiteSpace(x) && x != name)
                     .ToList();
 
-            // ---- sparse nullable handling ----
-            var type = System.Type;
-            var os = System.Os;
-            var cores = System.Cores;
-            var ram = System.Ram;
-            var notes = System.Notes;
-
             await UpdateUseCase.ExecuteAsync(
                 System.Name,
-                type,
-                os,
-                cores,
-                ram,
+                System.Type,
+                System.Os,
+                System.Cores,
+                System.Ram,
                 runsOn,
-                notes);
+                System.Notes);
 
 
             // Reload after the write so System matches the stored state.
