@@ -337,7 +337,7 @@ public partial class DesktopCardComponent : ComponentBase
         _confirmDeleteOpen = true;
     }
 
-    private async Task DeleteServer()
+    private async Task DeleteDesktop()
     {
         // The dialog closes before the delete call, and the parent is told through OnDeleted only
         // when a handler is attached; the card itself does not re-read the deleted desktop.

@@ -122,7 +122,7 @@ public partial class FirewallCardComponent
         _confirmDeleteOpen = true;
     }
 
-    private async Task DeleteServer()
+    private async Task DeleteFirewall()
     {
         _confirmDeleteOpen = false;
 

@@ -150,7 +150,7 @@ public partial class RouterCardComponent : ComponentBase
         _confirmDeleteOpen = true;
     }
 
-    private async Task DeleteServer()
+    private async Task DeleteRouter()
     {
         _confirmDeleteOpen = false;
 

@@ -128,7 +128,7 @@ public partial class ServerCardComponent : ComponentBase
         _driveModalOpen = true;
     }
 
-    private void OpenEditDrives(Drive drive)
+    private void OpenEditDrive(Drive drive)
     {
         _editingDrive = drive;
         Server.Drives ??= [];
@@ -151,7 +151,7 @@ public partial class ServerCardComponent : ComponentBase
 
     private async Task HandleDriveDelete(Drive drive)
     {
-        // Same rule as CPUs: the index comes from OpenEditDrives, not from the drive argument.
+        // Same rule as CPUs: the index comes from OpenEditDrive, not from the drive argument.
         await RemoveDriveUseCase.ExecuteAsync(Server.Name, _editingDriveIndex);
         Server = await GetByNameUseCase.ExecuteAsync(Server.Name);
         StateHasChanged();

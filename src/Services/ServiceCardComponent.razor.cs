@@ -151,7 +151,7 @@ public partial class ServiceCardComponent
 
     private void ConfirmDelete() => _confirmDeleteOpen = true;
 
-    private async Task DeleteServer()
+    private async Task DeleteService()
     {
         _confirmDeleteOpen = false;
         // OnDeleted receives the name that was deleted; Service is not reloaded after the delete.

@@ -82,7 +82,7 @@ namespace Shared.Rcl.Services
 
         }
 
-        private void OnDeleted(string obj)
+        private void OnDeleted(string name)
         {
             NavigationManager.NavigateTo("/services/list");
         }

@@ -31,7 +31,7 @@ namespace Shared.Rcl.Services
         /// Fetches all services again after a card reports a delete. The fetched list is not stored
         /// here.
         /// </summary>
-        private async Task Reload(string a)
+        private async Task Reload(string name)
         {
             await Repo.GetAllOfTypeAsync<Service>();
         }

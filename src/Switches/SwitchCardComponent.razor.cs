@@ -142,7 +142,7 @@ partial class SwitchCardComponent
         _confirmDeleteOpen = true;
     }
     
-    private async Task DeleteServer()
+    private async Task DeleteSwitch()
     {
         _confirmDeleteOpen = false;
         await DeleteUseCase.ExecuteAsync(Switch.Name);

@@ -313,7 +313,7 @@ namespace Shared.Rcl.Systems
                     builder.AddAttribute(143, "data-testid", $"drive-item-{drive.Type}-{drive.Size}");
                     builder.AddAttribute(144, "class", "hover:text-emerald-400");
                     builder.AddAttribute(145, "title", "Edit Drive");
-                    builder.AddAttribute(146, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OpenEditDrives(drive)));
+                    builder.AddAttribute(146, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OpenEditDrive(drive)));
                     builder.AddContent(147, drive.Type);
                     builder.AddMarkupContent(148, " — ");
                     builder.AddContent(149, drive.Size);
@@ -394,7 +394,7 @@ namespace Shared.Rcl.Systems
             builder.AddComponentParameter(192, "ConfirmText", "Delete");
             builder.AddComponentParameter(193, "ConfirmClass", "bg-red-600 hover:bg-red-500");
             // Delete runs only through the confirm modal. The button just opens it.
-            builder.AddComponentParameter(194, "OnConfirm", EventCallback.Factory.Create(this, DeleteServer));
+            builder.AddComponentParameter(194, "OnConfirm", EventCallback.Factory.Create(this, DeleteSystem));
             builder.AddComponentParameter(195, "TestIdPrefix", "system-delete");
             builder.AddAttribute(196, "ChildContent", (RenderFragment)(content =>
             {
@@ -559,7 +559,7 @@ namespace Shared.Rcl.Systems
             _driveModalOpen = true;
         }
 
-        private void OpenEditDrives(Drive drive)
+        private void OpenEditDrive(Drive drive)
         {
             _editingDrive = drive;
             System.Drives ??= new();
@@ -620,7 +620,7 @@ namespace Shared.Rcl.Systems
             _confirmDeleteOpen = true;
         }
 
-        private async Task DeleteServer()
+        private async Task DeleteSystem()
         {
             // The modal is closed before the delete runs, so it does not stay open while the use
             // case is awaited.
