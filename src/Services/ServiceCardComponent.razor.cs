@@ -1,3 +1,4 @@
+using System.Net;
 using Microsoft.AspNetCore.Components;
 using RackPeek.Domain.Resources.Services;
 using RackPeek.Domain.Resources.Services.UseCases;
@@ -213,7 +214,7 @@ public partial class ServiceCardComponent
         };
 
         // A port outside 0 to 65535 or an address that makes no URI gives no link.
-        if (port is < 0 or > 65535)
+        if (port is < IPEndPoint.MinPort or > IPEndPoint.MaxPort)
             return null;
 
         var uri = new UriBuilder(scheme, ip)
